@@ -1,0 +1,23 @@
+using System.IO;
+using System.Windows.Forms;
+using LanvoLia;
+using UpdateRegistry;
+
+namespace HelpDisplay
+{
+    class HelpViewer {
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public static void ShowHelpTopic(Control control, string topic)
+        {
+            RegistryConfigReader reader = new RegistryConfigReader();
+            string installPath = reader.ReadValue(StringTable.ResourceKeys.ial6wdwgCG(12));
+            if (installPath == null)
+            {
+                return;
+            }
+            string hlphelp = Path.Combine(installPath, StringTable.ResourceKeys.ial6wdwgCG(38) + CheckUpdate.UpdateConfig.Instance.AppName + Messages.MessageStrings.LocalizedText17());
+            HelpNavigator navigator = HelpNavigator.Topic;
+            Help.ShowHelp(control, hlphelp, navigator, topic);
+        }
+    }
+}
