@@ -9,7 +9,7 @@ namespace Startup
         internal static void Main(string[] e)
         {
             // A true result leaves Main without doing anything.
-            if (SingleInstanceGuard.SingleInstance.Create().EnsureSingleInstance())
+            if (SingleInstanceGuard.SingleInstance.GetInstance().EnsureSingleInstance())
             {
             }
             else if (e.Length > 0 && e[0] == StringTable.ResourceKeys.GetString(3450))
