@@ -1,0 +1,16 @@
+namespace CheckUpdate
+{
+    public static class UpdateStatus
+    {
+        public enum UpdateResult
+        {
+            UpdateSuccess,
+            NewVersionAvailable,
+            NewVersionUnavailable,
+            DownloadFileFailed,
+            InternetConnFail
+        }
+
+        public static UpdateResult Result;
+    }
+}
