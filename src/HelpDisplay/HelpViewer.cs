@@ -16,8 +16,8 @@ namespace HelpDisplay
                 return;
             }
             string hlphelp = Path.Combine(installPath, StringTable.ResourceKeys.ial6wdwgCG(38) + CheckUpdate.UpdateConfig.Instance.AppName + Messages.MessageStrings.LocalizedText17());
-            HelpNavigator navigator = HelpNavigator.Topic;
-            Help.ShowHelp(control, hlphelp, navigator, topic);
+            // The keyword overload opens the topic as the HelpNavigator.Topic one does; Mono implements only this one.
+            Help.ShowHelp(control, hlphelp, topic);
         }
     }
 }
