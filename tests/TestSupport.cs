@@ -87,6 +87,7 @@ namespace LanvoLia.Tests
         {
             File.WriteAllText(GameExe, "");
             WriteConfig(downloadUrl);
+            CheckUpdate.UpdateConfig.Instance.ReadConfigFile(AppDomain.CurrentDomain.BaseDirectory);
             string installPath = NewTempDir();
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(AppKey))
             {
