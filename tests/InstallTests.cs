@@ -21,6 +21,7 @@ namespace LanvoLia.Tests
             using (MemoryStream stream = new MemoryStream())
             {
                 zip.AddEntry(StringTable.ResourceKeys.ial6wdwgCG(100), "new game file");
+                zip.AddEntry("sub/" + StringTable.ResourceKeys.ial6wdwgCG(100), "new file in a new folder");
                 zip.AddEntry("readme.txt", "not copied");
                 zip.Save(stream);
                 return stream.ToArray();
@@ -39,15 +40,20 @@ namespace LanvoLia.Tests
                 InstallUpdate.UpdateControlEvent += handler;
                 try
                 {
-                    UpdateFileUtils.RunInstallUpdate(server.Url, "pkg.zip", dest, "kingfrield", "", "", "");
+                    WithDialogsClosed(() => UpdateFileUtils.RunInstallUpdate(server.Url, "pkg.zip", dest, "kingfrield", "", "", ""));
                 }
                 finally
                 {
                     InstallUpdate.UpdateControlEvent -= handler;
                 }
                 Assert.Equal("new game file", File.ReadAllText(Path.Combine(dest, StringTable.ResourceKeys.ial6wdwgCG(100))));
+                Assert.Equal("new file in a new folder", File.ReadAllText(Path.Combine(dest, "sub", StringTable.ResourceKeys.ial6wdwgCG(100))));
                 Assert.False(File.Exists(Path.Combine(dest, "readme.txt")));
                 Assert.Equal(new[] { 30, 60, 100 }, progress);
+
+                // A broken package stops the install with its error.
+                server.Files["pkg.zip"] = new byte[10];
+                Assert.ThrowsAny<Exception>(() => UpdateFileUtils.RunInstallUpdate(server.Url, "pkg.zip", NewTempDir(), "kingfrield", "", "", ""));
             }
         }
 

@@ -54,7 +54,9 @@ namespace LanvoLia.Controller
                 }
             }
             catch (Exception)
-            { }
+            {
+                throw;
+            }
         }
 
         private void PrepareTempFolder()
@@ -115,6 +117,7 @@ namespace LanvoLia.Controller
                 {
                     try
                     {
+                        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(destinationFolder, path)));
                         System.IO.File.Copy(Path.Combine(tempDownloadFolder, path), Path.Combine(destinationFolder, path), true);
                     }
                     catch (Exception ex)
