@@ -43,7 +43,7 @@ namespace LanvoLia.Tests
         }
 
         [Fact]
-        public void NextFromTheWelcomePageShowsTheNewVersionPageOrTheFinalPage()
+        public void NextWalksThroughThePagesToTheFinalPageWithItsResult()
         {
             using (TestServer server = new TestServer())
             {
@@ -55,6 +55,14 @@ namespace LanvoLia.Tests
                     form.Show();
                     Click(form, "Next");
                     Assert.True(PageShown(form, "wizardPageBase_CheckNewVersion"));
+                    // The package is no zip: the install fails, and the final page says so.
+                    Click(form, "Next");
+                    for (int i = 0; i < 200 && !PageShown(form, "wizardFinalPage1"); i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    Assert.Equal(UpdateStatus.UpdateResult.DownloadFileFailed, UpdateStatus.Result);
                 }
 
                 server.Files["version.txt"] = server.VersionFile("1.0", "pkg.zip");

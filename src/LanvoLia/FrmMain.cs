@@ -446,7 +446,7 @@ namespace LanvoLia
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            UpdateStatus.Result = UpdateStatus.UpdateResult.UpdateSuccess;
+            UpdateStatus.Result = e.Error == null ? UpdateStatus.UpdateResult.UpdateSuccess : UpdateStatus.UpdateResult.DownloadFileFailed;
             wizardForm1.StepNext(3);
             wizardForm1.WizardButtons = WizardForm.TWizardsButtons.OnlyFinishEnabled;
         }
