@@ -7,11 +7,12 @@ namespace UpdateFileHelpers
 {
     internal class UpdateFileUtils
     {
-        public static void DownloadAndExtract(string strUrl, string name, string path, bool IsUnzip)
+        public static bool DownloadAndExtract(string strUrl, string name, string path, bool IsUnzip)
         {
             var result = CheckUpdate.WebDownloader.downloadFromWeb(strUrl, name, path);
             if (IsUnzip)
-                doUnZip(path + name, path);
+                result &= doUnZip(path + name, path);
+            return result;
         }
 
         public static void RunInstallUpdate(string url, string downloadfile, string destfolder, string processname, string postprocessfile, string postprocesscommand, string postprocessargs)
