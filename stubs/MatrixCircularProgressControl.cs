@@ -47,13 +47,9 @@ namespace CircularProgressControl
             timer.Start();
         }
 
-        // May be called from another thread.
         public void Stop()
         {
-            if (InvokeRequired)
-                BeginInvoke(new MethodInvoker(Stop));
-            else
-                timer.Stop();
+            timer.Stop();
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -107,7 +107,6 @@ namespace WaitDialogUi
         //完成後，關閉式窗，發生 EndInvoke 時可能會產生例外，先使用 Try 捕捉
         private void FinishInvokeMethod(System.IAsyncResult ar)
         {
-            matrixCircularProgressControl1.Stop();
             if (!IsDisposed)
             {
                 if (InvokeRequired)
@@ -116,6 +115,7 @@ namespace WaitDialogUi
                 }
                 else
                 {
+                    matrixCircularProgressControl1.Stop();
                     try
                     {
                         _Result = (ar.AsyncState as WorkerDelegate<object>).EndInvoke(ar);
