@@ -6,7 +6,6 @@ using UpdateRegistry;
 namespace HelpDisplay
 {
     class HelpViewer {
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void ShowHelpTopic(Control control, string topic)
         {
             RegistryConfigReader reader = new RegistryConfigReader();

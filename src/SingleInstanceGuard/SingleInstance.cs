@@ -11,7 +11,6 @@ namespace SingleInstanceGuard
 		private static Mutex instance;
 		private static SingleInstance m_appTool;
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private SingleInstance()
 		{
 			createdNew = false;
@@ -19,7 +18,6 @@ namespace SingleInstanceGuard
 				instance = new Mutex(true, CheckUpdate.UpdateConfig.Instance.Diagnostics, out createdNew);
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static SingleInstance GetInstance()
 		{
 			if (m_appTool == null)
@@ -27,7 +25,6 @@ namespace SingleInstanceGuard
 			return m_appTool;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool EnsureSingleInstance()
 		{
 			bool result = true;
@@ -44,7 +41,6 @@ namespace SingleInstanceGuard
 			return result;
 		}
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void RestartApplication()
 		{
 			Process.Start(Process.GetCurrentProcess().ProcessName + StringTable.ResourceKeys.ial6wdwgCG(0));

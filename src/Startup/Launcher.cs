@@ -5,7 +5,6 @@ namespace Startup
 {
     internal static class Launcher
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void Main(string[] e)
         {
             // A true result leaves Main without doing anything.
