@@ -5,13 +5,13 @@ namespace Startup
 {
     internal static class Launcher
     {
-        internal static void Main(string[] e)
+        internal static void Main(string[] args)
         {
             // A true result leaves Main without doing anything.
             if (SingleInstanceGuard.SingleInstance.GetInstance().EnsureSingleInstance())
             {
             }
-            else if (e.Length > 0 && e[0] == StringTable.ResourceKeys.GetString(3450))
+            else if (args.Length > 0 && args[0] == StringTable.ResourceKeys.GetString(3450))
             {
                 LanvoLia.FrmMain.CheckUpdate();
             }
