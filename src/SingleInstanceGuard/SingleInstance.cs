@@ -8,21 +8,21 @@ namespace SingleInstanceGuard
 	internal class SingleInstance
 	{
 		private bool createdNew;
-		private static Mutex instance;
-		private static SingleInstance m_appTool;
+		private static Mutex mutex;
+		private static SingleInstance m_instance;
 
 		private SingleInstance()
 		{
 			createdNew = false;
-			if (instance == null)
-				instance = new Mutex(true, CheckUpdate.UpdateConfig.Instance.Diagnostics, out createdNew);
+			if (mutex == null)
+				mutex = new Mutex(true, CheckUpdate.UpdateConfig.Instance.Diagnostics, out createdNew);
 		}
 
 		public static SingleInstance GetInstance()
 		{
-			if (m_appTool == null)
-				m_appTool = new SingleInstance();
-			return m_appTool;
+			if (m_instance == null)
+				m_instance = new SingleInstance();
+			return m_instance;
 		}
 
 		public bool EnsureSingleInstance()
@@ -30,7 +30,7 @@ namespace SingleInstanceGuard
 			bool result = true;
 			if (createdNew)
 			{
-				instance.ReleaseMutex();
+				mutex.ReleaseMutex();
 				result = false;
 			}
 			else
