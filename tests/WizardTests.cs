@@ -113,7 +113,7 @@ namespace LanvoLia.Tests
         {
             SingleInstance.GetInstance();
             bool createdNew;
-            using (new Mutex(false, UpdateConfig.Instance.Diagnostics, out createdNew))
+            using (new Mutex(false, UpdateConfig.Instance.MutexName, out createdNew))
                 Assert.False(createdNew);
         }
 

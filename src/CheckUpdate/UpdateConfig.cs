@@ -19,7 +19,7 @@ namespace CheckUpdate
         }
 
         // The single-instance mutex name: the guard runs before any settings file is read.
-        public string Diagnostics { get { return "LanvoLia.SingleInstance"; } }
+        public string MutexName { get { return "LanvoLia.SingleInstance"; } }
 
         public string AppName { get { return Get("AppName"); } }
 

@@ -15,7 +15,7 @@ namespace SingleInstanceGuard
 		{
 			createdNew = false;
 			if (mutex == null)
-				mutex = new Mutex(true, CheckUpdate.UpdateConfig.Instance.Diagnostics, out createdNew);
+				mutex = new Mutex(true, CheckUpdate.UpdateConfig.Instance.MutexName, out createdNew);
 		}
 
 		public static SingleInstance GetInstance()
