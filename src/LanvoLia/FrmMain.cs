@@ -210,12 +210,12 @@ namespace LanvoLia
 
         private void UpdateControlEvent(object sender, UpdateUIEventArgs e)
         {
-            MethodInvoker UpdateControlMIKey = delegate()
+            MethodInvoker updateControl = delegate()
             {
                 UpdateControlEvent(sender, e);
             };
             if (this.InvokeRequired)
-                this.Invoke(UpdateControlMIKey);
+                this.Invoke(updateControl);
             else
             {
                 switch (e.UIControlType)
@@ -276,9 +276,7 @@ namespace LanvoLia
 
         private bool CanUpdateSoftware()
         {
-            object o = Jacksonsoft.WaitWindow.Show(CanUpdateSoftwareAsync, null);
-            if (!((Boolean)o)) return false;
-            else return true;
+            return (bool)Jacksonsoft.WaitWindow.Show(CanUpdateSoftwareAsync, null);
         }
 
         private void CanUpdateSoftwareAsync(object sender, WaitWindowEventArgs e)
