@@ -14,9 +14,9 @@ namespace HelpDisplay
             {
                 return;
             }
-            string hlphelp = Path.Combine(installPath, StringTable.ResourceKeys.ial6wdwgCG(38) + CheckUpdate.UpdateConfig.Instance.AppName + Messages.MessageStrings.LocalizedText17());
+            string helpFile = Path.Combine(installPath, StringTable.ResourceKeys.ial6wdwgCG(38) + CheckUpdate.UpdateConfig.Instance.AppName + Messages.MessageStrings.LocalizedText17());
             // The keyword overload opens the topic as the HelpNavigator.Topic one does; Mono implements only this one.
-            Help.ShowHelp(control, hlphelp, topic);
+            Help.ShowHelp(control, helpFile, topic);
         }
     }
 }
