@@ -46,16 +46,9 @@ namespace LanvoLia.Controller
 
         private void ExtractZip(string sZipFileName, string strPath)
         {
-            try
+            using (ZipFile zip = ZipFile.Read(sZipFileName))
             {
-                using (ZipFile zip = ZipFile.Read(sZipFileName))
-                {
-                    zip.ExtractAll(strPath);    //解壓縮檔案到特定目錄
-                }
-            }
-            catch (Exception)
-            {
-                throw;
+                zip.ExtractAll(strPath);    //解壓縮檔案到特定目錄
             }
         }
 
