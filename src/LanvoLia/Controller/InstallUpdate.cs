@@ -78,16 +78,13 @@ namespace LanvoLia.Controller
         private string GetRelativePath(string fullPath, string basePath)
         {
             Uri fullUri = new Uri(fullPath);
-            string baseDirWithSep;
-            Uri baseUri;
             // 檢查basePath的結尾是否為路徑分隔符號
             if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 // 確保basePath的結尾為路徑分隔符號
                 basePath += Path.DirectorySeparatorChar;
             }
-            baseDirWithSep = basePath;
-            baseUri = new Uri(baseDirWithSep);
+            Uri baseUri = new Uri(basePath);
             return Uri.UnescapeDataString(baseUri.MakeRelativeUri(fullUri).ToString().Replace('/', Path.DirectorySeparatorChar));
         }
 
@@ -130,9 +127,8 @@ namespace LanvoLia.Controller
             PrepareTempFolder();
 
             //檢查執行中的主程式
-            var ret = CheckRunningProcess();
             //若有執行中的主程式，直接結束安裝程序
-            if (ret == DialogResult.Cancel)
+            if (CheckRunningProcess() == DialogResult.Cancel)
                 return;
 
             WebDownloader.downloadFromWeb(URL, downloadFile, tempDownloadFolder);   //檔案下載到暫存檔
@@ -145,8 +141,7 @@ namespace LanvoLia.Controller
             OnUpdateControl(new UpdateUIEventArgs(UIType.ProgressBar, 60, ""));
             Thread.Sleep(1000);
 
-            var ret2 = CheckRunningProcess();
-            if (ret2 == DialogResult.Cancel)
+            if (CheckRunningProcess() == DialogResult.Cancel)
                 return;
 
             CopyFilesToDestination();
@@ -175,8 +170,7 @@ namespace LanvoLia.Controller
                     //執行中的程式名稱是否一樣?
                     if (process.ProcessName == processToEnd)
                     {
-                        DlgDetectAppRun dlgAppRun = new DlgDetectAppRun(processToEnd);
-                        using (dlgAppRun)
+                        using (DlgDetectAppRun dlgAppRun = new DlgDetectAppRun(processToEnd))
                         {
                             ret = dlgAppRun.ShowDialog();
                         }
